@@ -1,0 +1,20 @@
+using NUnit.Framework;
+
+using FaqBuilder.Data;
+
+namespace FaqBuilder.Test
+{
+	[TestFixture]
+	public class CategoryTest
+	{
+		[Test]
+		public void qaTest()
+		{
+			Category test = new Category();
+			test.Title = "title";
+
+			// Checks only that the setter stores the value unchanged.
+			Assert.AreEqual(test.Title, "title");
+		}
+	}
+}

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using WsLib.Forms;
-using WsLib.Windows;
 
 using FaqBuilder.Properties;
 
@@ -61,7 +60,7 @@ namespace FaqBuilder.Data
 						{
 							question = new Question(projectProperty);
 
-							currentQuestionNode = new TreeNode("", (int) FaqIcon.Question, (int) FaqIcon.Question);
+							currentQuestionNode = new TreeNode("", (int) TreeIcon.question, (int) TreeIcon.question);
 							currentQuestionNode.Tag = question;
 							// A question before any category, or a questionTitle, answer or code
 							// before a question, hits a null reference here or below.
@@ -87,7 +86,7 @@ namespace FaqBuilder.Data
 						{
 							category = new Category();
 
-							currentCategoryNode = new TreeNode("", (int) FaqIcon.Category, (int) FaqIcon.Category);
+							currentCategoryNode = new TreeNode("", (int) TreeIcon.folderBlue, (int) TreeIcon.folderBlue);
 							currentCategoryNode.Tag = category;
 							root.Nodes.Add(currentCategoryNode);
 

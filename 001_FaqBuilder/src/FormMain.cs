@@ -222,16 +222,19 @@ namespace FaqBuilder
 			// 
 			resources.ApplyResources(this.menuItemContextAddCategory, "menuItemContextAddCategory");
 			this.menuItemContextAddCategory.Index = 0;
+			this.menuItemContextAddCategory.Click += new System.EventHandler(this.addCategoryToolStripMenuItem_Click);
 			// 
 			// menuItemContextAddQuestion
 			// 
 			resources.ApplyResources(this.menuItemContextAddQuestion, "menuItemContextAddQuestion");
 			this.menuItemContextAddQuestion.Index = 1;
+			this.menuItemContextAddQuestion.Click += new System.EventHandler(this.addQuestionToolStripMenuItem_Click);
 			// 
 			// menuItemContextDeleteItem
 			// 
 			resources.ApplyResources(this.menuItemContextDeleteItem, "menuItemContextDeleteItem");
 			this.menuItemContextDeleteItem.Index = 2;
+			this.menuItemContextDeleteItem.Click += new System.EventHandler(this.deleteItemToolStripMenuItem_Click);
 			// 
 			// menuItem8
 			// 
@@ -921,13 +924,14 @@ namespace FaqBuilder
 
 		bool SaveProject() 
 		{
-			return this.SaveProject(this.projectProperty.ProjectName);
+			return this.SaveProject(this.projectProperty.ProjectPropertyFilePath);
 		}
 
-		bool SaveProject(string projectName) 
+		bool SaveProject(string projectFileName) 
 		{
 			try 
 			{
+				this.projectProperty.ProjectPropertyFilePath = projectFileName;
 				if ( this.property.DefaultProjectLocation.Length > 0 )
 					Directory.CreateDirectory(this.property.DefaultProjectLocation);
 
@@ -962,6 +966,8 @@ namespace FaqBuilder
 		{
 			if ( this.saveProjectDialog.ShowDialog() == DialogResult.OK ) 
 			{
+				this.projectProperty.DataFileName = 
+					Path.GetFileName(this.saveProjectDialog.FileName).Replace(".project.xml", "") + ".data.xml";
 				SaveProject (this.saveProjectDialog.FileName);
 				return true;
 			}
@@ -1151,7 +1157,7 @@ namespace FaqBuilder
 			if ( MessageBox.Show(this, message, "Delete", 
 				buttons, MessageBoxIcon.Question) == DialogResult.Yes ) 
 			{
-				this.treeViewMain.Nodes.Remove(this.treeViewMain.SelectedNode);
+				this.treeViewMain.SelectedNode.Remove();
 			}
 
 			this.projectProperty.Changed = true;
@@ -1304,7 +1310,7 @@ namespace FaqBuilder
 						target.Nodes.Add(tn);
 					}
 					//move the node
-					this.treeViewMain.Nodes.Remove(source);
+					source.Remove();
 					this.projectProperty.Changed = true;
 				}
 			}
@@ -1423,7 +1429,10 @@ namespace FaqBuilder
 
 		void OpenFileWithBrowser(string fileName) 
 		{
-			Process.Start(fileName);
+			if ( Environment.OSVersion.Platform == PlatformID.Unix ) 
+				Process.Start("xdg-open", "\"" + fileName + "\"");
+			else
+				Process.Start(fileName);
 		}
 
 		void DuplicateQuestion() 

@@ -100,7 +100,7 @@ namespace FaqBuilder
 			projectProperty.ProjectName = name;
 			projectProperty.ProjectPropertyFilePath = Path.Combine(folder, name + ".project.xml");
 			projectProperty.DataFileName = name + ".data.xml";
-			projectProperty.XslFileName = Path.Combine(Application.StartupPath, "Default.xsl");
+			projectProperty.XslFileName = Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "Default.xsl");
 			projectProperty.OutputFileName = Path.Combine(folder, name + ".html");
 			projectProperty.OutputEncoding = "utf-8";
 		}

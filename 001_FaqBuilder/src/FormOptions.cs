@@ -309,6 +309,7 @@ namespace FaqBuilder
 			this.buttonBrowseHtmlFile.BackgroundImage = null;
 			this.buttonBrowseHtmlFile.Font = null;
 			this.buttonBrowseHtmlFile.Name = "buttonBrowseHtmlFile";
+			this.buttonBrowseHtmlFile.Click += new System.EventHandler(this.buttonHtmlFileBrowse_Click);
 			// 
 			// textBoxOutputFileName
 			// 
@@ -318,6 +319,7 @@ namespace FaqBuilder
 			this.textBoxOutputFileName.BackgroundImage = null;
 			this.textBoxOutputFileName.Font = null;
 			this.textBoxOutputFileName.Name = "textBoxOutputFileName";
+			this.textBoxOutputFileName.TextChanged += new System.EventHandler(this.textBoxOutputFileName_TextChanged);
 			// 
 			// labelOutputFileName
 			// 
@@ -347,6 +349,7 @@ namespace FaqBuilder
             resources.GetString("comboBoxOutputEncoding.Items1"),
             resources.GetString("comboBoxOutputEncoding.Items2")});
 			this.comboBoxOutputEncoding.Name = "comboBoxOutputEncoding";
+			this.comboBoxOutputEncoding.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBoxOutputEncoding_KeyPress);
 			this.comboBoxOutputEncoding.SelectedIndexChanged += new System.EventHandler(this.comboBoxOutputEncoding_SelectedIndexChanged);
 			// 
 			// buttonBrowseXslFile

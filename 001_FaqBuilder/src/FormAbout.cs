@@ -14,7 +14,7 @@ namespace FaqBuilder
 		public FormAbout()
 		{
 			InitializeComponent();
-			labelProduct.Text = Application.ProductName + "\nVersion " + Application.ProductVersion;
+			labelProduct.Text = Application.ProductName + "\nVersion " + GetType().Assembly.GetName().Version;
 		}
 
 		private void InitializeComponent()

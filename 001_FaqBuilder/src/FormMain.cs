@@ -1430,7 +1430,7 @@ namespace FaqBuilder
 		void OpenFileWithBrowser(string fileName) 
 		{
 			if ( Environment.OSVersion.Platform == PlatformID.Unix ) 
-				Process.Start("xdg-open", "\"" + fileName + "\"");
+				Process.Start("xdg-open", "\"" + fileName.Replace('\\', '/') + "\"");
 			else
 				Process.Start(fileName);
 		}

@@ -547,7 +547,7 @@ namespace FaqBuilder.Test
 			OnDialog(delegate(Form dialog) { about = Get<Label>(dialog, "labelProduct").Text; dialog.Close(); });
 			Click("toolStripButtonHelp");
 			StringAssert.Contains("FAQ Builder", about);
-			StringAssert.Contains(Application.ProductVersion, about);
+			StringAssert.Contains("Version " + typeof(FormAbout).Assembly.GetName().Version, about);
 		}
 
 		[Test]

@@ -363,10 +363,11 @@ namespace FaqBuilder.Test
 			Tree.SelectedNode = Tree.Nodes[0];
 			Type("textBoxTitle", "My FAQ");
 
+			// Mono's message box keeps its text in msgbox_text.
 			string count = null;
-			OnDialog(delegate(Form box) { count = box.Controls.Count.ToString(); box.Close(); });
+			OnDialog(delegate(Form box) { count = Get<string>(box, "msgbox_text"); box.Close(); });
 			Click("countQuestionsToolStripMenuItem");
-			Assert.IsNotNull(count, "Count Questions shows a message");
+			Assert.AreEqual("Total Questions are 5 now.", count);
 
 			SaveAndReload("Faq.project.xml");
 			TreeNode root = Tree.Nodes[0];

@@ -775,7 +775,11 @@ namespace FaqBuilder
 
 					if (result == DialogResult.Yes)
 					{
-						if( !this.SaveProject() ) return;
+						if( !this.SaveProject() ) 
+						{
+							e.Cancel = true;
+							return;
+						}
 					}
 					else if ( result == DialogResult.Cancel )
 						{
@@ -816,7 +820,7 @@ namespace FaqBuilder
 						return false;
 					if ( result == DialogResult.Yes ) 
 					{
-						SaveProject();
+						return SaveProject();
 					}
 				}
 			}
@@ -885,7 +889,7 @@ namespace FaqBuilder
 		{
 			try 
 			{
-				projectProperty = new ProjectProperty();
+				ProjectProperty projectProperty = new ProjectProperty();
 				projectProperty.Read(projectFileName);
 				LoadProject(projectProperty);
 			} 
@@ -897,6 +901,7 @@ namespace FaqBuilder
 
 		void LoadProject(ProjectProperty projectProperty)
 		{
+			ProjectProperty currentProjectProperty = this.projectProperty;
 			try
 			{
 				this.projectProperty = projectProperty;
@@ -904,7 +909,9 @@ namespace FaqBuilder
 			} 
 			catch (Exception e) 
 			{
+				this.projectProperty = currentProjectProperty;
                 ExceptionBox.Show(e);
+				return;
 			}
 			this.ActivateGui();
 			this.treeViewMain.Enabled = true;
@@ -936,7 +943,7 @@ namespace FaqBuilder
 					Directory.CreateDirectory(this.property.DefaultProjectLocation);
 
 				this.property.StartProjectFileName = this.projectProperty.ProjectPropertyFilePath;
-				this.SaveData(this.projectProperty.ProjectDataFilePath);
+				if ( !this.SaveData(this.projectProperty.ProjectDataFilePath) ) return false;
 			
 				this.projectProperty.Write(this.projectProperty.ProjectPropertyFilePath);
 				this.projectProperty.Changed = false;
@@ -949,7 +956,7 @@ namespace FaqBuilder
 			return true;
 		}
 
-		void SaveData(string dataFileName) 
+		bool SaveData(string dataFileName) 
 		{
 			try 
 			{
@@ -959,7 +966,9 @@ namespace FaqBuilder
 			catch (Exception e) 
 			{
                 ExceptionBox.Show(e);
+				return false;
 			}
+			return true;
 		}
 
 		bool SaveProjectAs() 
@@ -995,9 +1004,9 @@ namespace FaqBuilder
             }
         }
         
-		void ExportHTML() 
+		bool ExportHTML() 
 		{	
-			if( !this.SaveProject() ) return;
+			if( !this.SaveProject() ) return false;
 
 			XmlTextWriter xmlTranformer = null;
 			try 
@@ -1011,7 +1020,7 @@ namespace FaqBuilder
 					if( this.openXslFileDialog.ShowDialog() == DialogResult.OK )
 						projectProperty.XslFileName = this.openXslFileDialog.FileName;
 					else 
-						return;
+						return false;
 				}
 
 				transform.Load(projectProperty.XslFileName, settings, new XmlUrlResolver());
@@ -1021,7 +1030,7 @@ namespace FaqBuilder
 
 				if ( projectProperty.OutputFileName.Length == 0 ) 
 				{
-					if( this.saveHtmlFileDialog.ShowDialog() != DialogResult.OK ) return;
+					if( this.saveHtmlFileDialog.ShowDialog() != DialogResult.OK ) return false;
 					projectProperty.OutputFileName = this.saveHtmlFileDialog.FileName;
 				}
 
@@ -1031,12 +1040,14 @@ namespace FaqBuilder
 			catch (Exception e) 
 			{
                 ExceptionBox.Show(e);
+				return false;
 			}
 			finally 
 			{
 				if ( xmlTranformer != null )
 					xmlTranformer.Close();
 			}
+			return true;
 		}
 
 		private void FormMain_Load(object sender, System.EventArgs e)
@@ -1158,9 +1169,8 @@ namespace FaqBuilder
 				buttons, MessageBoxIcon.Question) == DialogResult.Yes ) 
 			{
 				this.treeViewMain.SelectedNode.Remove();
+				this.projectProperty.Changed = true;
 			}
-
-			this.projectProperty.Changed = true;
 		}
 
 		void treeViewMain_DragOver(object sender, System.Windows.Forms.DragEventArgs e)
@@ -1389,7 +1399,7 @@ namespace FaqBuilder
 
 		private void treeViewMain_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if ( e.KeyData == Keys.Delete ) 
+			if ( e.KeyData == Keys.Delete && this.treeViewMain.SelectedNode.Tag != null ) 
 			{
 				this.DeleteItem();
 			}
@@ -1473,8 +1483,8 @@ namespace FaqBuilder
 
 		private void toolStripButtonCompile_Click(object sender, System.EventArgs e)
 		{
-			this.ExportHTML();
-			this.OpenFileWithBrowser(this.projectProperty.OutputFileName);
+			if ( this.ExportHTML() ) 
+				this.OpenFileWithBrowser(this.projectProperty.OutputFileName);
 		}
 
 		private void toolStripButtonNewFolder_Click_1(object sender, System.EventArgs e)
@@ -1543,8 +1553,8 @@ namespace FaqBuilder
 
 		private void exportToHTMLToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			this.ExportHTML();
-			this.OpenFileWithBrowser(this.projectProperty.OutputFileName);
+			if ( this.ExportHTML() ) 
+				this.OpenFileWithBrowser(this.projectProperty.OutputFileName);
 		}
 
 		private void exitToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -1600,7 +1610,7 @@ namespace FaqBuilder
 
 		private void toolStripMenuItemCompileAndUploadFtp_Click(object sender, System.EventArgs e)
 		{
-			this.ExportHTML();
+			if ( !this.ExportHTML() ) return;
 			var client = new WebClient();
             try
             {

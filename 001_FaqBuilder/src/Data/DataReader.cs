@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using WsLib.Forms;
 
 using FaqBuilder.Properties;
 
@@ -17,21 +16,14 @@ namespace FaqBuilder.Data
 		}
 
 		/// <summary>
-		/// Any error, including a missing file, is shown and swallowed, so the caller sees no
-		/// exception and the tree may be partly filled.
+		/// Any error, including a missing file, passes to the caller, and the tree may then be
+		/// partly filled.
 		/// </summary>
 		public void Read(string fileName, TreeNode root)
 		{
-			try
-			{
-				FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-				Read(stream, root);
-				stream.Close();
-			}
-			catch (Exception e)
-			{
-				ExceptionBox.Show(e);
-			}
+			FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+			Read(stream, root);
+			stream.Close();
 		}
 
 		/// <summary>
@@ -109,10 +101,6 @@ namespace FaqBuilder.Data
 				
 					}
 				}
-			}
-			catch (XmlException ex)
-			{
-				ExceptionBox.Show(ex);
 			}
 			finally
 			{

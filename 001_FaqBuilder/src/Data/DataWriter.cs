@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -67,8 +68,8 @@ namespace FaqBuilder.Data
 					writer.WriteEndElement();
 				}
 
-				// Fixed format, e.g. 2024/03/05; the test compares against this same format.
-				writer.WriteElementString("lastUpdate", DateTime.Now.ToString("yyyy/MM/dd"));
+				// Fixed format in every culture, e.g. 2024/03/05; the test compares against this same format.
+				writer.WriteElementString("lastUpdate", DateTime.Now.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
 
 				//ルート要素を閉じる
 				writer.WriteEndElement();

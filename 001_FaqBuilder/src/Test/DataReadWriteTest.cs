@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 using NUnit.Framework;
@@ -55,7 +56,7 @@ namespace FaqBuilder.Test
 			Assert.AreEqual(((Question) view.Nodes[0].Nodes[0].Nodes[0].Tag).Answer, "q1Answer");
 			// The writer stamps today's date as yyyy/MM/dd, so this can fail if the test runs
 			// across midnight.
-			Assert.AreEqual(DateTime.Now.ToString("yyyy/MM/dd"), projectProperty.LastUpdate);
+			Assert.AreEqual(DateTime.Now.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture), projectProperty.LastUpdate);
 		}
 	}
 }

@@ -186,7 +186,7 @@ namespace FaqBuilder.Test
 			});
 		}
 
-		private void ListProjectsAndLoad(string fileName)
+		private void ListProjectsAndLoad(string fileName, params Action<Form>[] then)
 		{
 			OnDialog(delegate(Form dialog)
 			{
@@ -194,6 +194,10 @@ namespace FaqBuilder.Test
 				list.SelectedItem = fileName;
 				Get<Button>(dialog, "buttonOk").PerformClick();
 			});
+			foreach (Action<Form> answer in then)
+			{
+				OnDialog(answer);
+			}
 			Click("listProjectsToolStripMenuItem");
 		}
 
@@ -399,6 +403,11 @@ namespace FaqBuilder.Test
 			Call(Tree, "OnKeyDown", new KeyEventArgs(Keys.Delete));
 			Assert.AreEqual(new string[] { "Alpha" }, Titles(Tree.Nodes[0]));
 
+			// The Delete key asks nothing and removes nothing on the root, whose menu items are off.
+			Tree.SelectedNode = Tree.Nodes[0];
+			Call(Tree, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+			Assert.AreEqual(1, Tree.Nodes.Count);
+
 			SaveAndReload("Faq.project.xml");
 			Assert.AreEqual(new string[] { "Alpha" }, Titles(Tree.Nodes[0]));
 			Assert.AreEqual(new string[] { "q2" }, Titles(Tree.Nodes[0].Nodes[0]));
@@ -456,6 +465,19 @@ namespace FaqBuilder.Test
 			TreeNode root = new TreeNode();
 			new DataReader(copy).Read(copy.ProjectDataFilePath, root);
 			Assert.AreEqual(3, root.Nodes.Count);
+
+			// A project or data file that can't be read leaves the open project as it was.
+			File.WriteAllText(Path.Combine(folder, "Bad.project.xml"), "<property>");
+			File.WriteAllText(Path.Combine(folder, "Half.project.xml"), File.ReadAllText(saveAs).Replace("Copy.data", "Half.data"));
+			File.WriteAllText(Path.Combine(folder, "Half.data.xml"), "<faq><category><categoryTitle>Half</categoryTitle>");
+			foreach (string broken in new string[] { "Bad.project.xml", "Half.project.xml" })
+			{
+				string caption = null;
+				ListProjectsAndLoad(broken, delegate(Form box) { caption = box.Text; box.Close(); });
+				Assert.AreEqual("XmlException", caption, broken);
+				Assert.AreEqual(new string[] { "Alpha", "Beta", "New Category" }, Titles(Tree.Nodes[0]), broken);
+				Assert.AreEqual(saveAs, Get<ProjectProperty>(form, "projectProperty").ProjectPropertyFilePath, broken);
+			}
 		}
 
 		[Test]
@@ -481,7 +503,7 @@ namespace FaqBuilder.Test
 					File.Delete(opened);
 					Click("exportToHTMLToolStripMenuItem");
 					string html = File.ReadAllText(project.OutputFileName, Encoding.GetEncoding(encoding));
-					foreach (string text in new string[] { "<title>Faq</title>", "Alpha", "Beta", "q1", "q2 answer", "日本語の質問", "<pre>a &lt; b</pre>", DateTime.Now.ToString("yyyy/MM/dd") })
+					foreach (string text in new string[] { "<title>Faq</title>", "Alpha", "Beta", "q1", "q2 answer", "日本語の質問", "<pre>a &lt; b</pre>", DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture) })
 					{
 						StringAssert.Contains(text, html, encoding);
 					}
@@ -491,6 +513,14 @@ namespace FaqBuilder.Test
 					}
 					Assert.AreEqual(project.OutputFileName, File.ReadAllText(opened).Trim());
 				}
+
+				// Cancelling the output file dialog opens no browser.
+				File.Delete(opened);
+				project.OutputFileName = "";
+				Answer(DialogResult.Cancel);
+				Click("toolStripButtonCompile");
+				Thread.Sleep(1000);
+				Assert.IsFalse(File.Exists(opened));
 			}
 			finally
 			{
@@ -533,6 +563,13 @@ namespace FaqBuilder.Test
 					Assert.AreEqual(password == "secret" ? "" : "WebException", caption, password);
 				}
 				StringAssert.Contains("q3 answer", File.ReadAllText(Path.Combine(served, "Faq.html")));
+
+				// An export cancelled at the stylesheet dialog uploads nothing.
+				File.Delete(Path.Combine(served, "Faq.html"));
+				Get<ProjectProperty>(form, "projectProperty").XslFileName = Path.Combine(folder, "missing.xsl");
+				Answer(DialogResult.Cancel);
+				Click("toolStripMenuItemCompileAndUploadFtp");
+				Assert.IsFalse(File.Exists(Path.Combine(served, "Faq.html")));
 			}
 			finally
 			{
@@ -558,6 +595,23 @@ namespace FaqBuilder.Test
 			Answer(DialogResult.Cancel);
 			form.Close();
 			Assert.IsFalse(form.IsDisposed, "Cancel keeps the window");
+
+			// A data file that can't be written: the save fails, and the window and project stay.
+			string data = Path.Combine(folder, "Faq.data.xml");
+			File.Delete(data);
+			Directory.CreateDirectory(data);
+			string caption = null;
+			Answer(DialogResult.Yes);
+			OnDialog(delegate(Form box) { caption = box.Text; box.Close(); });
+			form.Close();
+			Assert.AreEqual("UnauthorizedAccessException", caption);
+			Assert.IsFalse(form.IsDisposed, "a failed save keeps the window");
+			Answer(DialogResult.Yes);
+			OnDialog(delegate(Form box) { box.Close(); });
+			Click("newProjectToolStripMenuItem");
+			Assert.AreEqual(new string[] { "Alpha", "Beta" }, Titles(Tree.Nodes[0]));
+			Assert.IsTrue(Get<ProjectProperty>(form, "projectProperty").Changed);
+			Directory.Delete(data);
 
 			Answer(DialogResult.Yes);
 			form.Close();

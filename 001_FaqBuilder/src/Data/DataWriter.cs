@@ -53,8 +53,8 @@ namespace FaqBuilder.Data
 					writer.WriteStartElement("category");
 					// Every child of root must carry a Category tag and every grandchild a
 					// Question tag, or the cast throws.
-					Category me = (Category) categoryNode.Tag;
-					writer.WriteElementString("categoryTitle", me.Title);
+					Category category = (Category) categoryNode.Tag;
+					writer.WriteElementString("categoryTitle", category.Title);
 					foreach (TreeNode questionNode in categoryNode.Nodes)
 					{
 						writer.WriteStartElement("question");

@@ -90,7 +90,7 @@ namespace XmlProperty {
             if (parameter == null) {
                 return defaultValue;
             }
-            return parameter.InnerText.ToString();
+            return parameter.InnerText;
         }
 
         /// <summary>

@@ -467,7 +467,7 @@ namespace FaqBuilder
 			this.toolStripButtonNewFolder.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			resources.ApplyResources(this.toolStripButtonNewFolder, "toolStripButtonNewFolder");
 			this.toolStripButtonNewFolder.Name = "toolStripButtonNewFolder";
-			this.toolStripButtonNewFolder.Click += new System.EventHandler(this.toolStripButtonNewFolder_Click_1);
+			this.toolStripButtonNewFolder.Click += new System.EventHandler(this.toolStripButtonNewFolder_Click);
 			// 
 			// toolStripButtonNewItem
 			// 
@@ -1008,7 +1008,7 @@ namespace FaqBuilder
 		{	
 			if( !this.SaveProject() ) return false;
 
-			XmlTextWriter xmlTranformer = null;
+			XmlTextWriter htmlWriter = null;
 			try 
 			{
 				XslCompiledTransform transform = new XslCompiledTransform();
@@ -1034,8 +1034,8 @@ namespace FaqBuilder
 					projectProperty.OutputFileName = this.saveHtmlFileDialog.FileName;
 				}
 
-				xmlTranformer = new XmlTextWriter(projectProperty.OutputFileName, Encoding.GetEncoding(projectProperty.OutputEncoding));
-				transform.Transform(doc, xmlTranformer);
+				htmlWriter = new XmlTextWriter(projectProperty.OutputFileName, Encoding.GetEncoding(projectProperty.OutputEncoding));
+				transform.Transform(doc, htmlWriter);
 			}
 			catch (Exception e) 
 			{
@@ -1044,8 +1044,8 @@ namespace FaqBuilder
 			}
 			finally 
 			{
-				if ( xmlTranformer != null )
-					xmlTranformer.Close();
+				if ( htmlWriter != null )
+					htmlWriter.Close();
 			}
 			return true;
 		}
@@ -1487,7 +1487,7 @@ namespace FaqBuilder
 				this.OpenFileWithBrowser(this.projectProperty.OutputFileName);
 		}
 
-		private void toolStripButtonNewFolder_Click_1(object sender, System.EventArgs e)
+		private void toolStripButtonNewFolder_Click(object sender, System.EventArgs e)
 		{
 			this.AddCategory();
 		}

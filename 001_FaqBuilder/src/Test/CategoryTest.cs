@@ -8,7 +8,7 @@ namespace FaqBuilder.Test
 	public class CategoryTest
 	{
 		[Test]
-		public void qaTest()
+		public void titleTest()
 		{
 			Category test = new Category();
 			test.Title = "title";

@@ -10,9 +10,9 @@ namespace FaqBuilder.Test
 	[TestFixture] public class QuestionTest
 	{
 		/// <summary>
-		/// Equalsのテスト
+		/// 変更フラグと Clone のテスト
 		/// </summary>
-		[Test] public void equalsTest()
+		[Test] public void cloneTest()
 		{
 			// A fresh project starts unchanged, so each later assertion shows that one setter
 			// alone marks it changed.
